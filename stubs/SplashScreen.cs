@@ -25,7 +25,7 @@ namespace System.Windows
 			window.ClientSize = image.Size;
 			window.BackgroundImage = image;
 			window.Show();
-			window.Refresh();
+			Application.DoEvents();
 		}
 
 		public void Close(TimeSpan fadeoutDuration)
