@@ -195,6 +195,9 @@ public sealed class ReplicationMonitorForm : Form
 	private bool CheckRegistryForKey()
 	{
 		bool IsExempt = false;
+		// Refused until a term allows it, so a value that matches no term or can't be read
+		// leaves the inputs disabled.
+		ActivateControls(IsExempt);
 		string FullKey = reg.GetRegKeys();
 		// Only the first two comma-separated fields are read; anything after a second comma is
 		// ignored.
@@ -288,8 +291,7 @@ public sealed class ReplicationMonitorForm : Form
 				ActivateControls(IsExempt);
 			}
 		}
-		// Also returns false when the term matches none of the three forms. In that case
-		// ActivateControls is not called and the inputs keep their earlier state.
+		// Also returns false when the term matches none of the three forms.
 		return IsExempt;
 	}
 

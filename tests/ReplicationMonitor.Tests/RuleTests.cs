@@ -35,6 +35,7 @@ public sealed class RuleTests
 		yield return new object[] { Day(today.AddMonths(-3)) + ",3", true };
 		yield return new object[] { Day(today.AddMonths(-3).AddDays(-1)) + ",3", false };
 		yield return new object[] { "someday,ExtInfinity", false };
+		yield return new object[] { Day(today) + ",Forever", false };
 	}
 
 	[Theory]
