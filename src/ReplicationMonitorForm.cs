@@ -316,7 +316,7 @@ public sealed class ReplicationMonitorForm : Form
 	{
 		try
 		{
-			Application.Exit();
+			System.Windows.Forms.Application.Exit();
 		}
 		catch (Exception exc)
 		{
