@@ -538,14 +538,14 @@ public sealed class ReplicationMonitorForm : Form
 	/// </summary>
 	private void comboBoxSourcePublDB_DropDown(object sender, EventArgs e)
 	{
-		ServerConnection sqlConn;
+		ServerConnection sqlConn = null;
 		ReplicationServer repSvr;
 		ReplicationDatabase odatabase;
 		TransPublicationCollection publications;
 
 		try
 		{
-			if (comboBoxSourceServerName.Text != string.Empty || comboBoxSourcePublDB.Text != string.Empty)
+			if (comboBoxSourceServerName.Text != string.Empty && comboBoxSourcePublDB.Text != string.Empty)
 			{
 				comboBoxSourcePublName.Text = string.Empty;
 				comboBoxSourcePublName.Items.Clear();
@@ -563,7 +563,6 @@ public sealed class ReplicationMonitorForm : Form
 				{
 					comboBoxSourcePublName.Items.Add(oPublication.Name);
 				}
-				sqlConn.Disconnect();
 			}
 		}
 		catch (ConnectionFailureException exc)
@@ -576,6 +575,12 @@ public sealed class ReplicationMonitorForm : Form
 		{
 			ErrorLogger l = new ErrorLogger();
 			l.WriteToLog(LogName, exc.Message);
+		}
+		finally
+		{
+			// Runs after a failure too, so no connection is left open.
+			if (sqlConn != null)
+				sqlConn.Disconnect();
 		}
 	}
 
@@ -603,14 +608,14 @@ public sealed class ReplicationMonitorForm : Form
 
 	private void comboBoxTargetPublDB_DropDown(object sender, EventArgs e)
 	{
-		ServerConnection sqlConn;
+		ServerConnection sqlConn = null;
 		ReplicationServer repSvr;
 		ReplicationDatabase odatabase;
 		TransPublicationCollection publications;
 
 		try
 		{
-			if (comboBoxTargetServerName.Text != string.Empty || comboBoxTargetPublDB.Text != string.Empty)
+			if (comboBoxTargetServerName.Text != string.Empty && comboBoxTargetPublDB.Text != string.Empty)
 			{
 				comboBoxTargetPublName.Text = string.Empty;
 				comboBoxTargetPublName.Items.Clear();
@@ -627,7 +632,6 @@ public sealed class ReplicationMonitorForm : Form
 				{
 					comboBoxTargetPublName.Items.Add(oPublication.Name);
 				}
-				sqlConn.Disconnect();
 			}
 		}
 		catch (ConnectionFailureException exc)
@@ -640,6 +644,12 @@ public sealed class ReplicationMonitorForm : Form
 		{
 			ErrorLogger l = new ErrorLogger();
 			l.WriteToLog(LogName, exc.Message);
+		}
+		finally
+		{
+			// Runs after a failure too, so no connection is left open.
+			if (sqlConn != null)
+				sqlConn.Disconnect();
 		}
 	}
 
