@@ -180,9 +180,11 @@ public sealed class ReplicationMonitorForm : Form
 		}
 		catch (Exception exc)
 		{
-			// A failure anywhere above skips the rest of setup and is only logged.
+			// A failure anywhere above skips the rest of setup. It is logged, and the inputs are
+			// disabled, since what they lead to was not set up.
 			ErrorLogger l = new ErrorLogger();
 			l.WriteToLog(LogName, exc.Message);
+			Buttons(false);
 		}
 	}
 
