@@ -156,16 +156,16 @@ public sealed class ReplicationMonitorForm : Form
 			File = new ToolStripMenuItem(StringLookup.Get(-761144514));
 			menuStripMain.Items.Add(File);
 			Exit = new ToolStripMenuItem(StringLookup.Get(-761144539));
-			Exit.Click += new EventHandler(Canafluch);
+			Exit.Click += new EventHandler(Exit_Click);
 			File.DropDownItems.Add(Exit);
 
 			Options = new ToolStripMenuItem(StringLookup.Get(-761144536));
 			menuStripMain.Items.Add(Options);
 			ConnectSource = new ToolStripMenuItem(StringLookup.Get(-761136099));
-			ConnectSource.Click += new EventHandler(DeleteTFromList);
+			ConnectSource.Click += new EventHandler(ConnectSource_Click);
 			Options.DropDownItems.Add(ConnectSource);
 			About = new ToolStripMenuItem(StringLookup.Get(-761136563));
-			About.Click += new EventHandler(Copy_AM_PM_Script);
+			About.Click += new EventHandler(About_Click);
 			Options.DropDownItems.Add(About);
 
 			// When the key check fails, the connection form opens. Closing it re-runs the check,
@@ -174,7 +174,7 @@ public sealed class ReplicationMonitorForm : Form
 			if (!IsExempt)
 			{
 				ConnectionForm Frm_Connect = new ConnectionForm();
-				Frm_Connect.FormClosed += new FormClosedEventHandler(On_DelTFromCF_Frm_Hide);
+				Frm_Connect.FormClosed += new FormClosedEventHandler(ConnectionForm_FormClosed);
 				Frm_Connect.Show();
 			}
 		}
@@ -314,7 +314,7 @@ public sealed class ReplicationMonitorForm : Form
 	/// <summary>
 	/// Handler for the Exit menu item.
 	/// </summary>
-	private void Canafluch(object sender, EventArgs e)
+	private void Exit_Click(object sender, EventArgs e)
 	{
 		try
 		{
@@ -330,7 +330,7 @@ public sealed class ReplicationMonitorForm : Form
 	/// <summary>
 	/// Handler for the About menu item; it opens a modeless AboutForm.
 	/// </summary>
-	private void Copy_AM_PM_Script(object sender, EventArgs e)
+	private void About_Click(object sender, EventArgs e)
 	{
 		try
 		{
@@ -348,13 +348,13 @@ public sealed class ReplicationMonitorForm : Form
 	/// Handler for the ConnectSource menu item. It opens a new connection form each time, and each
 	/// close re-runs the licence check.
 	/// </summary>
-	private void DeleteTFromList(object sender, EventArgs e)
+	private void ConnectSource_Click(object sender, EventArgs e)
 	{
 		try
 		{
-			ConnectionForm Frm_Del_T = new ConnectionForm();
-			Frm_Del_T.FormClosed += new FormClosedEventHandler(On_DelTFromCF_Frm_Hide);
-			Frm_Del_T.Show();
+			ConnectionForm Frm_Connect = new ConnectionForm();
+			Frm_Connect.FormClosed += new FormClosedEventHandler(ConnectionForm_FormClosed);
+			Frm_Connect.Show();
 		}
 		catch (Exception exc)
 		{
@@ -367,7 +367,7 @@ public sealed class ReplicationMonitorForm : Form
 	/// Runs on close whatever the outcome, so the inputs always reflect the key as stored at that
 	/// moment.
 	/// </summary>
-	private void On_DelTFromCF_Frm_Hide(object sender, EventArgs e)
+	private void ConnectionForm_FormClosed(object sender, EventArgs e)
 	{
 		CheckRegistryForKey();
 		this.Refresh();

@@ -58,7 +58,7 @@ public sealed class JobTests
 	public void KeyStoredInKeyFormEnablesInputsOnClose()
 	{
 		FormFixture.StoreLicence("2000-01-01,ExtInfinity");
-		app.Call("On_DelTFromCF_Frm_Hide", null, EventArgs.Empty);
+		app.Call("ConnectionForm_FormClosed", null, EventArgs.Empty);
 		Assert.False(InputsEnabled(app.Form));
 
 		app.Run(() => app.Field<ToolStripMenuItem>("ConnectSource").PerformClick());
