@@ -415,7 +415,7 @@ public sealed class ReplicationMonitorForm : Form
 	/// opens. The entries are rebuilt from scratch, and only databases with publications are
 	/// listed.
 	/// </summary>
-	private void comboBoxSourceServerName_DropDown(object sender, EventArgs e)
+	private void comboBoxSourcePublDB_DropDown(object sender, EventArgs e)
 	{
 		try
 		{
@@ -460,9 +460,9 @@ public sealed class ReplicationMonitorForm : Form
 	}
 
 	/// <summary>
-	/// Target mirror of comboBoxSourceServerName_DropDown.
+	/// Target mirror of comboBoxSourcePublDB_DropDown.
 	/// </summary>
-	private void comboBoxTargetServerName_DropDown(object sender, EventArgs e)
+	private void comboBoxTargetPublDB_DropDown(object sender, EventArgs e)
 	{
 		try
 		{
@@ -538,7 +538,7 @@ public sealed class ReplicationMonitorForm : Form
 	/// Wired to the source publication list's DropDown. It lists every transactional publication in
 	/// the chosen database.
 	/// </summary>
-	private void comboBoxSourcePublDB_DropDown(object sender, EventArgs e)
+	private void comboBoxSourcePublName_DropDown(object sender, EventArgs e)
 	{
 		ServerConnection sqlConn = null;
 		ReplicationServer repSvr;
@@ -608,7 +608,7 @@ public sealed class ReplicationMonitorForm : Form
 		}
 	}
 
-	private void comboBoxTargetPublDB_DropDown(object sender, EventArgs e)
+	private void comboBoxTargetPublName_DropDown(object sender, EventArgs e)
 	{
 		ServerConnection sqlConn = null;
 		ReplicationServer repSvr;
@@ -1295,7 +1295,7 @@ public sealed class ReplicationMonitorForm : Form
 		comboBoxSourcePublDB.Name = StringLookup.Get(-761145842);
 		comboBoxSourcePublDB.Size = new System.Drawing.Size(186, 21);
 		comboBoxSourcePublDB.TabIndex = 4;
-		comboBoxSourcePublDB.DropDown += new EventHandler(comboBoxSourceServerName_DropDown);
+		comboBoxSourcePublDB.DropDown += new EventHandler(comboBoxSourcePublDB_DropDown);
 		comboBoxSourcePublDB.SelectedValueChanged += new EventHandler(comboBoxSourcePublDB_Clear);
 		// 
 		// comboBoxTargetPublDB
@@ -1306,7 +1306,7 @@ public sealed class ReplicationMonitorForm : Form
 		comboBoxTargetPublDB.Name = StringLookup.Get(-761145794);
 		comboBoxTargetPublDB.Size = new System.Drawing.Size(186, 21);
 		comboBoxTargetPublDB.TabIndex = 5;
-		comboBoxTargetPublDB.DropDown += new EventHandler(comboBoxTargetServerName_DropDown);
+		comboBoxTargetPublDB.DropDown += new EventHandler(comboBoxTargetPublDB_DropDown);
 		comboBoxTargetPublDB.SelectedValueChanged += new EventHandler(comboBoxTargetPublDB_Clear);
 		// 
 		// labelServer
@@ -1335,7 +1335,7 @@ public sealed class ReplicationMonitorForm : Form
 		comboBoxSourcePublName.Name = StringLookup.Get(-761145730);
 		comboBoxSourcePublName.Size = new System.Drawing.Size(186, 21);
 		comboBoxSourcePublName.TabIndex = 8;
-		comboBoxSourcePublName.DropDown += new EventHandler(comboBoxSourcePublDB_DropDown);
+		comboBoxSourcePublName.DropDown += new EventHandler(comboBoxSourcePublName_DropDown);
 		comboBoxSourcePublName.SelectedValueChanged += new EventHandler(comboBoxSourcePublName_SelectedRowChanged);
 		// 
 		// comboBoxTargetPublName
@@ -1346,7 +1346,7 @@ public sealed class ReplicationMonitorForm : Form
 		comboBoxTargetPublName.Name = StringLookup.Get(-761145746);
 		comboBoxTargetPublName.Size = new System.Drawing.Size(186, 21);
 		comboBoxTargetPublName.TabIndex = 9;
-		comboBoxTargetPublName.DropDown += new EventHandler(comboBoxTargetPublDB_DropDown);
+		comboBoxTargetPublName.DropDown += new EventHandler(comboBoxTargetPublName_DropDown);
 		comboBoxTargetPublName.SelectedValueChanged += new EventHandler(comboBoxTargetPublName_SelectedRowChanged);
 		// 
 		// labelPublication
