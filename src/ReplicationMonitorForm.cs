@@ -1069,7 +1069,7 @@ public sealed class ReplicationMonitorForm : Form
 				// Pull subscriptions are matched case-insensitively on publisher, database and
 				// publication, and the first match supplies the subscription and database names.
 				// With no match, ElementAt(0) throws, the error is logged and nothing is scripted.
-				subscriptions = comPubServer.GetSourcePullSubscriptions().Cast<TransPullSubscription>()
+				subscriptions = comPubServer.GetSourcePullSubscriptions()
 					.Where(s => s.PublisherName.ToUpper() == comPubServer.GetSourceServer().ToUpper()
 						&& s.PublicationDBName.ToUpper() == comPubServer.GetSourcePubDB().ToUpper()
 						&& s.PublicationName.ToUpper() == comPubServer.GetSourcePublication().ToUpper());
@@ -1085,7 +1085,7 @@ public sealed class ReplicationMonitorForm : Form
 				server = comPubServer.GetTargetServer().Replace(StringLookup.Get(-761135302), StringLookup.Get(-761135326));
 				database = comPubServer.GetTargetPubDB();
 				publication = comPubServer.GetTargetPublication();
-				subscriptions = comPubServer.GetTargetPullSubscriptions().Cast<TransPullSubscription>()
+				subscriptions = comPubServer.GetTargetPullSubscriptions()
 					.Where(s => s.PublisherName.ToUpper() == comPubServer.GetTargetServer().ToUpper()
 						&& s.PublicationDBName.ToUpper() == comPubServer.GetTargetPubDB().ToUpper()
 						&& s.PublicationName.ToUpper() == comPubServer.GetTargetPublication().ToUpper());
@@ -1101,7 +1101,7 @@ public sealed class ReplicationMonitorForm : Form
 				server = comPubServer.GetSourceServer().Replace(StringLookup.Get(-761135302), StringLookup.Get(-761135326));
 				database = comPubServer.GetSourcePubDB();
 				publication = comPubServer.GetSourcePublication();
-				subscriptions = comPubServer.GetSourcePullSubscriptions().Cast<TransPullSubscription>()
+				subscriptions = comPubServer.GetSourcePullSubscriptions()
 					.Where(s => s.PublisherName.ToUpper() == comPubServer.GetSourceServer().ToUpper()
 						&& s.PublicationDBName.ToUpper() == comPubServer.GetSourcePubDB().ToUpper()
 						&& s.PublicationName.ToUpper() == comPubServer.GetSourcePublication().ToUpper());
